@@ -36,9 +36,9 @@ public class AIAgent : MonoBehaviour {
 		anim = GetComponent<Animator>();
 		agent.speed = patrolSpeed;
 		player = GameObject.FindGameObjectWithTag("Player").transform;
-		// The upper bound is exclusive, so the last waypoint is never the starting one; an empty
+		// The upper bound is exclusive, so any waypoint can be the starting one; an empty
 		// waypoints array throws later in Patrol.
-		curWaypoint = Random.Range(0, waypoints.Length-1);
+		curWaypoint = Random.Range(0, waypoints.Length);
 		
 		StartCoroutine(FSM());
 	}
@@ -58,9 +58,9 @@ public class AIAgent : MonoBehaviour {
 	}
 
 	void Sight() {
-		// The angle is compared against the whole fieldOfView, not half of it, so 110 allows up to
-		// 110 degrees either side of forward.
-		if (playerInSphere && Vector3.Angle(player.position - transform.localPosition, transform.forward) < fieldOfView && state != State.Chase) {
+		// The angle is compared against half the fieldOfView, so 110 allows up to 55 degrees either
+		// side of forward.
+		if (playerInSphere && Vector3.Angle(player.position - transform.localPosition, transform.forward) < fieldOfView / 2 && state != State.Chase) {
 			//VIEW
 			exposureTime += Time.deltaTime;
 			// Sight must stay unbroken for longer than detectionTime; any frame out of view resets
@@ -95,8 +95,8 @@ public class AIAgent : MonoBehaviour {
 		agent.speed = patrolSpeed;
 		agent.destination = waypoints[curWaypoint].position;
 
-		// With nothing yielded before it, a cycle that doesn't wait returns at once and FSM
-		// restarts Patrol in the same frame.
+		// Waits a frame so the agent has the new destination before remainingDistance is read.
+		yield return null;
 		if (agent.remainingDistance <= 1) {
 			yield return new WaitForSeconds(waitBetweenWaypoints);
 			if (curWaypoint == waypoints.Length - 1)

@@ -58,12 +58,10 @@ public class StealthMotor : MonoBehaviour {
 
 	void LerpCam() {
 		if (isCrouching) {
-			// Time.time grows without bound, so once it passes 0.1 the factor reaches 1 and the
-			// height snaps at once.
-			cc.height = Mathf.Lerp(cc.height, 0.2f, Time.time * 10);
+			cc.height = Mathf.Lerp(cc.height, 0.2f, Time.deltaTime * 10);
 			vignette.intensity = 0.3f;
 		} else {
-			cc.height = Mathf.Lerp(cc.height, 2.0f, Time.time * 10);
+			cc.height = Mathf.Lerp(cc.height, 2.0f, Time.deltaTime * 10);
 			vignette.intensity = 0.15f;
 		}
 	}
