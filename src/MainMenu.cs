@@ -31,8 +31,7 @@ public class MainMenu : MonoBehaviour {
 			input.text = input.text.ToUpper();
 		}
 		if (Input.GetButtonDown("Submit")) {
-			// The first Submit with a non-empty name leaves title1; an empty name falls into the
-			// else branch.
+			// The first Submit with a non-empty name leaves title1; an empty name does nothing.
 			if (title1.activeSelf && input.text.Length > 0) {
 				StartCoroutine(Flash());
 				// This assigns the object's name, which is read back through this.name below.
@@ -42,7 +41,7 @@ public class MainMenu : MonoBehaviour {
 				// nicknames must not be empty; the upper bound here is exclusive so every entry
 				// can be picked.
 				backstoryUI.text = "YOUR NAME:\n"+ this.name + " '" + nicknames[Random.Range(0, nicknames.Length)] + "' COOLASS";
-			} else {
+			} else if (!title1.activeSelf) {
 				StartCoroutine(Flash());
 				backstoryUI.text = backstory[i];
 				// After the last line shows, the next Submit loads scene 2.

@@ -30,6 +30,7 @@ public class GameTests {
 	[Fact]
 	public void MenuShowsTheNameThenEachBackstoryLineThenLoadsTheLevel() {
 		Example.Load(1);
+		Assert.DoesNotContain("TOOK", Play("\nSubmit\n\nSubmit\n\nSubmit"));
 		Assert.Matches("(?s)title2: YOUR NAME:\nBOB '(THE SHADOW|QUIET FEET|NO ALARMS)' COOLASS.*TOOK.*TAKES.*GET IT BACK.*scene 2", Play("\n'bob Submit\n\nSubmit\n\nSubmit\n\nSubmit"));
 	}
 
