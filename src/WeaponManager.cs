@@ -5,7 +5,7 @@ public class WeaponManager : MonoBehaviour {
 
 	void Start () {
 		if (weapon != null) {
-			PlayerWeapon newWeapon = (PlayerWeapon)Instantiate(weapon, transform.position, weapon.transform.rotation);
+			PlayerWeapon newWeapon = Instantiate(weapon, transform.position, weapon.transform.rotation);
 			// The weapon is parented to this object so it follows the player.
 			newWeapon.gameObject.transform.parent = transform;
 		} else {
